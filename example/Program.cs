@@ -139,8 +139,10 @@ public static class Program {
 		done.PassengerInBus = new GameObject[10];
 		for (int k = 0; k < 10; k++) {
 			var start = ui.position[k] = Make ("position" + (k + 1), null, new Vector3 (100 * k, 0, 0));
-			start.transform.rotation = Quaternion.Euler (0, 90 * k, 0);
-			Vector3 At (float right, float ahead) => start.transform.position + start.transform.rotation * new Vector3 (right, 0, ahead);
+			start.transform.rotation = Quaternion.Euler (0, 90 * k + 90, 0);
+			// Level 1 keeps the bus's own facing.
+			var facing = k == 0 ? Quaternion.identity : start.transform.rotation;
+			Vector3 At (float right, float ahead) => start.transform.position + facing * new Vector3 (right, 0, ahead);
 			var level = ui.Levels[k] = Make ("level" + (k + 1), active: false);
 			Obstacle ("win", level, At (0, 30), 3).isTrigger = true;
 			Obstacle ("fail", level, At (-10, 0), 1.5f);
