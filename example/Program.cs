@@ -26,7 +26,7 @@ public static class Program {
 			for (int i = (int)Math.Round (double.Parse (word[1]) / 0.02); i > 0 && !Engine.quit; i--) Engine.Frame ();
 			break;
 		case "hold":
-			Engine.held.Add (Enum.Parse<KeyCode> (word[1]));
+			if (Engine.held.Add (Enum.Parse<KeyCode> (word[1]))) Engine.pressed.Add (Enum.Parse<KeyCode> (word[1]));
 			break;
 		case "release":
 			Engine.held.Remove (Enum.Parse<KeyCode> (word[1]));

@@ -22,7 +22,7 @@ public class VehicleSelection : MonoBehaviour {
 	}
 
 	void Update () {
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			// Escape and Back load the previous build-index scene; select loads the next one.
 			Application.LoadLevel (Application.loadedLevel - 1);
 		}

@@ -60,7 +60,7 @@ public class lvlSelection : MonoBehaviour {
 
 
 	void Update () {
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Application.LoadLevel (Application.loadedLevel - 1);
 		}
 	}

@@ -21,7 +21,7 @@ public class mainmenu : MonoBehaviour
 
 	void Update () {
 
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			// Escape quits the app only here.
 			Application.Quit ();
 		}

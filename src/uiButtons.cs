@@ -254,11 +254,11 @@ public class uiButtons : MonoBehaviour
             // Timer can go below zero here; the next frame then takes the failure branch.
             timer -= Time.deltaTime;
         }
-        else
+        else if (!isFinishedLevel)
         {
             Debug.Log("Fail Dialog");
-			// Runs every frame while time is out, since timer is never reset and Update keeps
-			// calling.
+			// Runs once when time is out; Update keeps calling Timer.
+			isFinishedLevel = true;
 			AdsControllerScript.instance.SwitcGameOverAds ();
             diaFailed.SetActive(true);
             bus.GetComponent<RCC_CarControllerV3>().enabled = false;

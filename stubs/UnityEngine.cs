@@ -144,6 +144,7 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static bool GetKey (KeyCode key) => Engine.held.Contains (key);
+		public static bool GetKeyDown (KeyCode key) => Engine.pressed.Contains (key);
 	}
 
 	public static class Debug {
@@ -190,6 +191,8 @@ namespace UnityEngine {
 		public static List<(string name, Action build)> scenes = new List<(string, Action)> ();
 		public static List<GameObject> objects = new List<GameObject> ();
 		public static HashSet<KeyCode> held = new HashSet<KeyCode> ();
+		// The keys that went down since the last frame.
+		public static HashSet<KeyCode> pressed = new HashSet<KeyCode> ();
 		public static int active;
 		public static int? pending;
 		public static bool quit;
@@ -219,6 +222,7 @@ namespace UnityEngine {
 				Call (call.behaviour, call.method);
 			}
 			foreach (var b in Behaviours ().Where (b => b.enabled && b.started)) Call (b, "Update");
+			pressed.Clear ();
 			EndFrame ();
 		}
 

@@ -19,6 +19,7 @@ public class JobTests {
 	public JobTests () {
 		File.Delete ("PlayerPrefs.txt");
 		Engine.held.Clear ();
+		Engine.pressed.Clear ();
 		Engine.quit = false;
 		Time.timeScale = 1;
 		Console.SetOut (output);
@@ -57,8 +58,8 @@ public class JobTests {
 		Run ("click play");
 		Assert.True (loading.activeSelf);
 		Assert.Equal (2, Engine.active);
-		Run ("press Escape");
-		Assert.Equal (1, Engine.active);
+		Run ("hold Escape", "wait 0.1", "release Escape");
+		Assert.Equal ((1, false), (Engine.active, Engine.quit));
 		Run ("press Escape");
 		Assert.True (Engine.quit);
 	}
@@ -92,7 +93,7 @@ public class JobTests {
 		Assert.Equal (Enumerable.Range (0, 10).Select (i => i > 0), selection.LockedLevels.Select (l => l.activeSelf));
 		Run ("click back");
 		Assert.Equal (2, Engine.active);
-		Run ("click select", "press Escape");
+		Run ("click select", "hold Escape", "wait 0.1", "release Escape");
 		Assert.Equal (2, Engine.active);
 		Run ("click select");
 		selection = Script<lvlSelection> ();
@@ -131,7 +132,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void CountdownPadsAndReddensOnlyUnderTenSecondsThenFails () {
+	public void CountdownPadsAndReddensOnlyUnderTenSecondsThenFailsOnce () {
 		Play (0);
 		var ui = Script<uiButtons> ();
 		Run ("wait 0.02");
@@ -142,11 +143,11 @@ public class JobTests {
 		Run ("wait 60");
 		Assert.Equal (("00 : 05", Color.red), (ui.screenTimer.text, ui.screenTimer.color));
 		Assert.DoesNotContain ("Ad: game over", output.ToString ());
-		Run ("wait 5.1");
+		Run ("wait 5.2");
 		Assert.True (ui.diaFailed.activeSelf);
 		Assert.False (ui.bus.GetComponent<RCC_CarControllerV3> ().enabled);
 		Assert.Equal (0f, Time.timeScale);
-		Assert.Contains ("Ad: game over", output.ToString ());
+		Assert.Single (Regex.Matches (output.ToString (), "Ad: game over"));
 	}
 
 	[Fact]
@@ -166,7 +167,7 @@ public class JobTests {
 		Run ("click LevelButton 1", "click main");
 		Assert.Equal (1, Engine.active);
 		Play (1);
-		Run ("press Escape");
+		Run ("hold Escape", "wait 0.1", "release Escape");
 		Assert.Equal (3, Engine.active);
 	}
 
