@@ -25,7 +25,7 @@ public class complete : MonoBehaviour {
 	void Update () {
 		if (isExit) {
 			// Drains 0.01 per frame once outside the spot.
-			if (parkingImg.GetComponent<Image> ().fillAmount > -1) {
+			if (parkingImg.GetComponent<Image> ().fillAmount > 0) {
 				parkingImg.GetComponent<Image> ().fillAmount -= 0.01f;
 			}else if(parkingImg.GetComponent<Image> ().fillAmount==0){
 				parkingImg.SetActive (false);
@@ -43,7 +43,7 @@ public class complete : MonoBehaviour {
 				// 0.005 per physics step: 200 steps from empty to full, about 4 s at the default
 				// 0.02 s fixed step.
 				parkingImg.GetComponent<Image> ().fillAmount += 0.005f;
-			}else if(parkingImg.GetComponent<Image> ().fillAmount == 1){
+			}else if(parkingImg.GetComponent<Image> ().fillAmount == 1 && !transform.GetComponent<Rigidbody> ().isKinematic){
 				winCamera.GetComponent<Camera> ().enabled = true;
 				parkingImg.SetActive (false);
 				// Snaps the bus onto the spot and freezes its physics so it stays put while

@@ -227,12 +227,14 @@ public class uiButtons : MonoBehaviour
             
                 minsString = string.Empty + min;
                 secString = string.Empty + sec;
-                // Only in the final minute below ten seconds are seconds padded and the text
-                // turned red.
+                if (sec < 10)
+                {
+                    secString = "0" + secString;
+                }
+                // Only in the final minute below ten seconds is the text turned red.
                 if (sec < 10&&min==0)
                 {
 
-                    secString = "0" + secString;
                     screenTimer.color = Color.red;
                     ScreenTimerGameObject.SetActive(true);
                     // temp is parsed but never read.

@@ -132,13 +132,13 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void CountdownPadsAndReddensOnlyUnderTenSecondsThenFailsOnce () {
+	public void CountdownPadsSecondsReddensUnderTenAndFailsOnce () {
 		Play (0);
 		var ui = Script<uiButtons> ();
 		Run ("wait 0.02");
 		Assert.Equal ("01 : 10", ui.screenTimer.text);
 		Run ("wait 4.9");
-		Assert.Equal ("01 : 5", ui.screenTimer.text);
+		Assert.Equal ("01 : 05", ui.screenTimer.text);
 		Assert.NotEqual (Color.red, ui.screenTimer.color);
 		Run ("wait 60");
 		Assert.Equal (("00 : 05", Color.red), (ui.screenTimer.text, ui.screenTimer.color));
