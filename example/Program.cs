@@ -26,7 +26,8 @@ public static class Program {
 			for (int i = (int)Math.Round (double.Parse (word[1]) / 0.02); i > 0 && !Engine.quit; i--) Engine.Frame ();
 			break;
 		case "hold":
-			if (Engine.held.Add (Enum.Parse<KeyCode> (word[1]))) Engine.pressed.Add (Enum.Parse<KeyCode> (word[1]));
+			var key = Enum.Parse<KeyCode> (word[1]);
+			if (Engine.held.Add (key)) Engine.pressed.Add (key);
 			break;
 		case "release":
 			Engine.held.Remove (Enum.Parse<KeyCode> (word[1]));
