@@ -13,15 +13,15 @@ public class missionFailed : MonoBehaviour {
 	/// Either tag shows the failed dialog and ads at once; pausing and muting wait one second, so
 	/// the crash stays visible.
 	/// </summary>
-	void OnCollisionEnter(Collision collsion)
+	void OnCollisionEnter(Collision collision)
 	{
-		if (collsion.gameObject.tag == "fail") {
+		if (collision.gameObject.tag == "fail") {
 			Invoke ("failed", 1f);
 			Debug.Log ("Failll");
 			DiaFailed.SetActive (true);
 			AdsControllerScript.instance.SwitcGameOverAds();
 		}
-		if (collsion.gameObject.tag == "TrafficCar") {
+		if (collision.gameObject.tag == "TrafficCar") {
 			Invoke ("failed", 1f);
 			Debug.Log ("Failll");
 			DiaFailed.SetActive (true);
