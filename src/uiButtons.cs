@@ -237,8 +237,6 @@ public class uiButtons : MonoBehaviour
 
                     screenTimer.color = Color.red;
                     ScreenTimerGameObject.SetActive(true);
-                    // temp is parsed but never read.
-                    int temp = int.Parse(secString);
                     screenTimer.text = "  " + secString;
                    
 
