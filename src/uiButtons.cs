@@ -225,8 +225,8 @@ public class uiButtons : MonoBehaviour
             min = (int)timer / 60;
             sec = (int)timer % 60;
             
-                minsString = string.Empty + min;
-                secString = string.Empty + sec;
+                minsString = min.ToString();
+                secString = sec.ToString();
                 if (sec < 10)
                 {
                     secString = "0" + secString;
