@@ -44,7 +44,7 @@ public class complete : MonoBehaviour {
 				// 0.02 s fixed step.
 				parkingImg.GetComponent<Image> ().fillAmount += 0.005f;
 			}else if(parkingImg.GetComponent<Image> ().fillAmount == 1 && !transform.GetComponent<Rigidbody> ().isKinematic){
-				winCamera.GetComponent<Camera> ().enabled = true;
+				winCamera.enabled = true;
 				parkingImg.SetActive (false);
 				// Snaps the bus onto the spot and freezes its physics so it stays put while
 				// passengers walk.
